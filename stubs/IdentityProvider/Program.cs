@@ -96,11 +96,13 @@ namespace IdentityProvider
         }
 
         /// <summary>
-        /// The base64 samlp:Response to the request: one signed, and optionally encrypted, assertion per user.
+        /// The base64 samlp:Response to the request: one signed, and optionally encrypted, assertion per user,
+        /// for the request's issuer and assertion consumer URL, valid for five minutes.
         /// </summary>
         public static string CreateResponse(XmlDocument request, string issuer, X509Certificate2 signer, X509Certificate2 encryptTo, IEnumerable<string> users)
         {
             var now = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
+            var expiry = DateTime.UtcNow.AddMinutes(5).ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
             var requestIssuer = request.DocumentElement["Issuer", NAMESPACE_ASSERTION];
             var document = new XmlDocument { PreserveWhitespace = true };
             var response = document.CreateElement("samlp", "Response", NAMESPACE_PROTOCOL);
@@ -123,7 +125,14 @@ namespace IdentityProvider
                 assertion.SetAttribute("IssueInstant", now);
                 var assertionIssuer = Append(assertion, "Issuer", NAMESPACE_ASSERTION);
                 assertionIssuer.InnerText = issuer;
-                Append(Append(assertion, "Subject", NAMESPACE_ASSERTION), "NameID", NAMESPACE_ASSERTION).InnerText = user;
+                var subject = Append(assertion, "Subject", NAMESPACE_ASSERTION);
+                Append(subject, "NameID", NAMESPACE_ASSERTION).InnerText = user;
+                var confirmation = Append(subject, "SubjectConfirmation", NAMESPACE_ASSERTION);
+                confirmation.SetAttribute("Method", "urn:oasis:names:tc:SAML:2.0:cm:bearer");
+                var confirmationData = Append(confirmation, "SubjectConfirmationData", NAMESPACE_ASSERTION);
+                confirmationData.SetAttribute("InResponseTo", request.DocumentElement.GetAttribute("ID"));
+                confirmationData.SetAttribute("Recipient", request.DocumentElement.GetAttribute("AssertionConsumerServiceURL"));
+                confirmationData.SetAttribute("NotOnOrAfter", expiry);
                 Append(Append(Append(assertion, "Conditions", NAMESPACE_ASSERTION), "AudienceRestriction", NAMESPACE_ASSERTION), "Audience", NAMESPACE_ASSERTION)
                     .InnerText = requestIssuer == null ? string.Empty : requestIssuer.InnerText;
                 var statement = Append(assertion, "AuthnStatement", NAMESPACE_ASSERTION);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BoardSAMLUtils;
@@ -71,6 +72,30 @@ namespace SAMLConfig.Tests
             {
                 Environment.CurrentDirectory = previous;
                 Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void BrowsingAFileThatIsNoCertificateShowsTheErrorInsteadOfThrowing()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "not a certificate");
+            try
+            {
+                using (var form = new Form1())
+                using (var closer = new Timer { Interval = 200 })
+                {
+                    closer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(open => open != form).ToList().ForEach(open => open.Close());
+                    closer.Start();
+                    form.IDPCertificatePath = file;
+                    typeof(Form1).GetMethod("button_Browse_IDP_Certificate_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+
+                    Assert.Equal(file, form.IDPCertificatePath);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 

@@ -35,6 +35,7 @@ namespace SAMLConfig.Tests
             Assert.Equal(TestFiles.IDP_URL, request.DocumentElement.GetAttribute("Destination"));
             Assert.Equal("http://localhost/acs", request.DocumentElement.GetAttribute("AssertionConsumerServiceURL"));
             Assert.Equal(new[] { "alice", "bob" }, SAMLUtils.ProcessSAMLResponse(response, settings));
+            Assert.Throws<InvalidOperationException>(() => SAMLUtils.ProcessSAMLResponse(response, settings));
         }
 
         [Fact]
@@ -58,7 +59,7 @@ namespace SAMLConfig.Tests
         }
 
         [Fact]
-        public void AlteredOtherwiseSignedOrFailedResponsesThrow()
+        public void AlteredOtherwiseSignedFailedOrMisdirectedResponsesThrow()
         {
             var settings = Settings();
             var request = PostRequest(settings);
@@ -68,6 +69,12 @@ namespace SAMLConfig.Tests
             Assert.Throws<InvalidOperationException>(() => SAMLUtils.ProcessSAMLResponse(SAMLUtils.GetEncodedToken(response.Replace(">alice<", ">mallory<")), settings));
             Assert.Throws<InvalidOperationException>(() => SAMLUtils.ProcessSAMLResponse(otherSigner, settings));
             Assert.Throws<InvalidOperationException>(() => SAMLUtils.ProcessSAMLResponse(SAMLUtils.GetEncodedToken(response.Replace("status:Success", "status:Requester")), settings));
+
+            var otherServiceProvider = Settings();
+            otherServiceProvider.Issuer = "urn:other";
+            otherServiceProvider.AssertionConsumerServiceUrl = "http://localhost/other";
+            var misdirected = IdentityProvider.Program.CreateResponse(PostRequest(otherServiceProvider), TestFiles.IDP_URL, _idp, null, new[] { "alice" });
+            Assert.Throws<InvalidOperationException>(() => SAMLUtils.ProcessSAMLResponse(misdirected, settings));
         }
 
         [Fact]
@@ -76,9 +83,10 @@ namespace SAMLConfig.Tests
             var settings = Settings();
             var response = IdentityProvider.Program.CreateResponse(PostRequest(settings), TestFiles.IDP_URL, _idp, _sp, new[] { "alice", "bob" });
 
-            Assert.Empty(SAMLUtils.ProcessSAMLResponse(response, settings));
             settings.DecryptAssertions = true;
             Assert.Equal(new[] { "alice", "bob" }, SAMLUtils.ProcessSAMLResponse(response, settings));
+            settings.DecryptAssertions = false;
+            Assert.Empty(SAMLUtils.ProcessSAMLResponse(response, settings));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace BoardSAMLUtils
 
         /// <summary>
         /// The certificate in the file at path (a .pfx opened with the password), else the one kept
-        /// under handle, else null.
+        /// under handle, else the one of that thumbprint in the LocalMachine My store, else null.
         /// </summary>
         public static X509Certificate2 CreateCertificate(string path, string password, string handle)
         {
@@ -34,19 +34,32 @@ namespace BoardSAMLUtils
             X509Certificate2 certificate;
             if (!string.IsNullOrEmpty(handle) && _certificates.TryGetValue(handle, out certificate))
                 return certificate;
-            return null;
+            if (string.IsNullOrEmpty(handle))
+                return null;
+
+            var store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+            store.Open(OpenFlags.ReadOnly);
+            try
+            {
+                var found = store.Certificates.Find(X509FindType.FindByThumbprint, handle, false);
+                return found.Count == 0 ? null : found[0];
+            }
+            finally
+            {
+                store.Close();
+            }
         }
 
         /// <summary>
-        /// The certificate's handle as text, under which CreateCertificate gives it back;
-        /// empty for a certificate with no handle.
+        /// The certificate's thumbprint, under which CreateCertificate gives it back, also in a later session
+        /// from the store; empty for a certificate with no handle.
         /// </summary>
         public static string HandleToString(X509Certificate2 certificate)
         {
             if (certificate == null || certificate.Handle == IntPtr.Zero)
                 return string.Empty;
 
-            var handle = certificate.Handle.ToInt64().ToString();
+            var handle = certificate.Thumbprint;
             _certificates[handle] = certificate;
             return handle;
         }

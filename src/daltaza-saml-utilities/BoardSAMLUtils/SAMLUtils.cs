@@ -23,6 +23,15 @@ namespace BoardSAMLUtils
 
         #endregion
 
+        #region Private members
+
+        /// <summary>
+        /// The ID of the last request made, to which alone a response is taken, once.
+        /// </summary>
+        private static string _requestID;
+
+        #endregion
+
         #region Public methods
 
         /// <summary>
@@ -80,12 +89,14 @@ namespace BoardSAMLUtils
                 request.InsertAfter(document.ImportNode(signedXml.GetXml(), true), issuer);
             }
 
+            _requestID = id;
             return new AuthenticationRequest("SAMLRequest=" + Uri.EscapeDataString(GetEncodedToken(document.OuterXml)));
         }
 
         /// <summary>
-        /// The user names of the assertions of the identity provider's encoded samlp:Response;
-        /// throws when it is not a success or an assertion is not signed by the identity provider.
+        /// The user names of the assertions of the identity provider's encoded samlp:Response to the last request;
+        /// throws when it is not a success, or an assertion is not signed by the identity provider, expired,
+        /// or not meant for the last request, the issuer as audience and the assertion consumer URL.
         /// </summary>
         public static List<string> ProcessSAMLResponse(string samlResponse, SAMLSettings settings)
         {
@@ -126,8 +137,18 @@ namespace BoardSAMLUtils
             {
                 if (!responseSigned && !IsSignedBy(assertion, key))
                     throw new InvalidOperationException("An assertion has no valid signature of the identity provider.");
+
+                var confirmation = (XmlElement)assertion.SelectSingleNode("saml:Subject/saml:SubjectConfirmation/saml:SubjectConfirmationData", namespaces);
+                var audiences = assertion.SelectNodes("saml:Conditions/saml:AudienceRestriction/saml:Audience", namespaces).Cast<XmlNode>();
+                var expiries = assertion.SelectNodes("saml:Conditions/@NotOnOrAfter | saml:Subject/saml:SubjectConfirmation/saml:SubjectConfirmationData/@NotOnOrAfter", namespaces).Cast<XmlNode>();
+                if (confirmation == null || !confirmation.HasAttribute("NotOnOrAfter") || confirmation.GetAttribute("InResponseTo") != _requestID
+                    || confirmation.GetAttribute("Recipient") != settings.AssertionConsumerServiceUrl || !audiences.Any(audience => audience.InnerText == settings.Issuer)
+                    || expiries.Any(expiry => XmlConvert.ToDateTime(expiry.Value, XmlDateTimeSerializationMode.Utc) <= DateTime.UtcNow))
+                    throw new InvalidOperationException("An assertion is expired, or not meant for the last request, this issuer or this assertion consumer URL.");
+
                 usernames.Add(assertion.SelectSingleNode("saml:Subject/saml:NameID", namespaces).InnerText);
             }
+            _requestID = null;
             return usernames;
         }
 

@@ -266,7 +266,14 @@ namespace SAML_Win_Form
         private void button_Browse_IDP_Certificate_Click(object sender, EventArgs e)
         {
             IDPCertificatePath = GetFilenameFromBrowseDialog(IDPCertificatePath, FILTER_CERTIFICATE);
-            _IDPCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(IDPCertificatePath, string.Empty, string.Empty);
+            try
+            {
+                _IDPCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(IDPCertificatePath, string.Empty, string.Empty);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
+            }
         }
 
         
@@ -305,7 +312,14 @@ namespace SAML_Win_Form
             txt_Signing_Certificate_Path.Enabled = true;
             txt_Signing_Certificate_Password.Enabled = true;
             SignCertificatePath = GetFilenameFromBrowseDialog(SignCertificatePath, FILTER_CERTIFICATE_AND_PFX);
-            _signingCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(SignCertificatePath, SignCertificatePassword, string.Empty);
+            try
+            {
+                _signingCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(SignCertificatePath, SignCertificatePassword, string.Empty);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
+            }
         }
 
         private void button_Load_Encryption_Certificate_Store_Click(object sender, EventArgs e)
@@ -328,7 +342,14 @@ namespace SAML_Win_Form
             txt_Encryption_Certificate_Path.Enabled = true;
             txt_Encryption_Certificate_Password.Enabled = true;
             EncryptCertificatePath = GetFilenameFromBrowseDialog(EncryptCertificatePath, FILTER_CERTIFICATE_AND_PFX);
-            _encryptedCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(EncryptCertificatePath, EncryptCertificatePassword, string.Empty);
+            try
+            {
+                _encryptedCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(EncryptCertificatePath, EncryptCertificatePassword, string.Empty);
+            }
+            catch (Exception exception)
+            {
+                MessageBox.Show(exception.Message);
+            }
             
         }
 
