@@ -32,10 +32,10 @@ namespace BoardSAMLUtils
                 return new X509Certificate2(path, password);
 
             X509Certificate2 certificate;
-            if (!string.IsNullOrEmpty(handle) && _certificates.TryGetValue(handle, out certificate))
-                return certificate;
             if (string.IsNullOrEmpty(handle))
                 return null;
+            if (_certificates.TryGetValue(handle, out certificate))
+                return certificate;
 
             var store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
             store.Open(OpenFlags.ReadOnly);
