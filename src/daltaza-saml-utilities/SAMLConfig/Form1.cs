@@ -168,7 +168,7 @@ namespace SAML_Win_Form
 
         X509Certificate2 _IDPCertificate = new X509Certificate2();
         X509Certificate2 _signingCertificate = new X509Certificate2();
-        X509Certificate2 _encryptedCertificate = new X509Certificate2();
+        X509Certificate2 _encryptionCertificate = new X509Certificate2();
         #endregion
 
         #region Constructors
@@ -188,7 +188,7 @@ namespace SAML_Win_Form
                 chk_Encryption.Checked,
                 txt_Encryption_Certificate_Path.Text,
                 txt_Encryption_Certificate_Password.Text,
-                BoardSAMLUtils.CertificateUtils.HandleToString(_encryptedCertificate),
+                BoardSAMLUtils.CertificateUtils.HandleToString(_encryptionCertificate),
                 chk_DecryptAssertions.Checked,
                 DateTime.Now,
                 "urn:oasis:names:tc:SAML:2.0:bindings:HTTP-POST",
@@ -324,8 +324,8 @@ namespace SAML_Win_Form
 
         private void button_Load_Encryption_Certificate_Store_Click(object sender, EventArgs e)
         {
-            _encryptedCertificate = BoardSAMLUtils.CertificateUtils.SelectCertificateFromStore(StoreName.My, StoreLocation.LocalMachine, string.Empty, string.Empty);
-            if (_encryptedCertificate == null)
+            _encryptionCertificate = BoardSAMLUtils.CertificateUtils.SelectCertificateFromStore(StoreName.My, StoreLocation.LocalMachine, string.Empty, string.Empty);
+            if (_encryptionCertificate == null)
                 return;
 
             EncryptCertificatePath = string.Empty;
@@ -333,7 +333,7 @@ namespace SAML_Win_Form
            
             txt_Encryption_Certificate_Path.Enabled = false;
             txt_Encryption_Certificate_Password.Enabled = false;
-            this.EncryptCertificateHandle = BoardSAMLUtils.CertificateUtils.HandleToString(_encryptedCertificate);
+            this.EncryptCertificateHandle = BoardSAMLUtils.CertificateUtils.HandleToString(_encryptionCertificate);
             
         }
 
@@ -344,7 +344,7 @@ namespace SAML_Win_Form
             EncryptCertificatePath = GetFilenameFromBrowseDialog(EncryptCertificatePath, FILTER_CERTIFICATE_AND_PFX);
             try
             {
-                _encryptedCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(EncryptCertificatePath, EncryptCertificatePassword, string.Empty);
+                _encryptionCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(EncryptCertificatePath, EncryptCertificatePassword, string.Empty);
             }
             catch (Exception exception)
             {
