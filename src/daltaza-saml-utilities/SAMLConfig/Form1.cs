@@ -228,8 +228,8 @@ namespace SAML_Win_Form
         /// <summary>
         /// Connect using SAML.
         /// </summary>
-        /// <param name="val">SAMLResponse string encoded</param>
-        private bool BENG_SAMLConnect(string val)
+        /// <param name="samlResponse">SAMLResponse string encoded</param>
+        private bool BENG_SAMLConnect(string samlResponse)
         {
             try
             {
@@ -238,7 +238,7 @@ namespace SAML_Win_Form
                     _IDPCertificate = BoardSAMLUtils.CertificateUtils.CreateCertificate(IDPCertificatePath, string.Empty, string.Empty);
                 }
 
-                var SAMLUsernames = BoardSAMLUtils.SAMLUtils.ProcessSAMLResponse(val, _samlSettings);
+                var SAMLUsernames = BoardSAMLUtils.SAMLUtils.ProcessSAMLResponse(samlResponse, _samlSettings);
                 foreach (var username in SAMLUsernames)
                 {
                     MessageBox.Show(username);
